@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonQuit : MonoBehaviour
+{
+    public void OnClick()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelNext : MonoBehaviour
+{
+    public Text progressText;
+    [SerializeField] public Image targetImage;
+    [SerializeField] public GameObject buttonBest;
+    [SerializeField] public GameObject buttonSimple;
+    [SerializeField] public bool forwardDir;
+    [SerializeField] public Text text;
+    public static Record[] records;
+
+    static int m_index;
+
+    /// <summary>
+    /// Always restarts at the first card. The records array must not be empty.
+    /// </summary>
+    public void Init()
+    {
+        m_index = 0;
+        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(l_bool);
+        buttonSimple.SetActive(!l_bool);
+    }
+
+    public void OnClick()
+    {
+        Switches();
+    }
+
+    /// <summary>
+    /// Wraps at both ends. For example, with 3 records, going back from 0 gives 2.
+    /// </summary>
+    void Switches()
+    {
+        if (forwardDir)
+        {
+            m_index++;
+            if (m_index >= records.Length) m_index = 0;
+        }
+        else
+        {
+            m_index--;
+            if (m_index < 0) m_index = records.Length - 1;
+        }
+        targetImage.sprite = Resources.Load<Sprite>(records[m_index].spriteName);
+        int n = m_index + 1;
+        text.text = records[m_index].caption + "\r\n" + records[m_index].caption2;
+        progressText.text = n.ToString() + " / " + records.Length.ToString();
+        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(l_bool);
+        buttonSimple.SetActive(!l_bool);
+    }
+
+    /// <summary>
+    /// Here "Best" sets the favourite mark and "Simple" clears it.
+    /// </summary>
+    public void OnClickBest()
+    {
+        OvveridePlayPrefs.SetBool(records[m_index].spriteName, true);
+    }
+
+    public void OnClickSimple()
+    {
+        OvveridePlayPrefs.SetBool(records[m_index].spriteName, false);
+    }
+}
