@@ -59,14 +59,10 @@ public class ManagerDataBase : MonoBehaviour
             button.transform.localScale = Vector3.one;
             var itemRecord = item.Value.ToArray();
             button.Init(itemRecord);
-            // Each pass overwrites the pager's static records, so the last group wins unless the
-            // first button's Active call replaces it.
-            PanelNext.records = itemRecord;
-            panel.GetComponent<PanelNext>().Init();
             if (first == false)
             {
                 first = true;
-                button.Active();
+                button.OnClick();
                 button.GetComponent<ButtonSelect>().SelectButton();
             }
         }
