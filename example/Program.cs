@@ -81,8 +81,8 @@ public static class Program
             pager.forwardDir = forwardDir;
             obj.GetComponent<Button>()?.onClick.AddListener(pager.OnClick);
         }
-        card.best.GetComponent<Button>().onClick.AddListener(card.panel.GetComponent<PanelNext>().OnClickSimple);
-        card.simple.GetComponent<Button>().onClick.AddListener(card.panel.GetComponent<PanelNext>().OnClickBest);
+        card.best.GetComponent<Button>().onClick.AddListener(card.panel.GetComponent<PanelNext>().OnClickBest);
+        card.simple.GetComponent<Button>().onClick.AddListener(card.panel.GetComponent<PanelNext>().OnClickSimple);
         var group = AddButton(groups, "Group", "Group");
         group.GetComponentInChildren<Text>().gameObject.AddComponent<Outline>();
         var buttonNext = group.gameObject.AddComponent<ButtonNext>();

@@ -25,7 +25,7 @@ public class ButtonBestNext : MonoBehaviour
     }
 
     /// <summary>
-    /// Here "Best" removes the favourite mark and "Simple" sets it, the reverse of PanelNext.
+    /// Here "Best" removes the favourite mark and "Simple" sets it, as in PanelNext.
     /// </summary>
     public void OnClickBest()
     {

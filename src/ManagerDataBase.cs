@@ -28,9 +28,8 @@ public class ManagerDataBase : MonoBehaviour
                 headerWrite = true;
                 continue;
             }
-            // RemoveEmptyEntries moves columns left when a field is empty, and a row with fewer
-            // than four fields throws.
-            var fieldRecord = stringRecord.Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries);
+            // Empty fields keep their place; a row with fewer than four fields throws.
+            var fieldRecord = stringRecord.Split(new string[] { "," }, System.StringSplitOptions.None);
             // Rows in the "menu" group never become cards.
             if (fieldRecord[3] == "menu") continue;
             Record record = new Record() { sprite = null, spriteName = fieldRecord[0], groupName = fieldRecord[3], caption = fieldRecord[1], caption2 = fieldRecord[2] };

@@ -56,12 +56,15 @@ public class PanelBestNext : MonoBehaviour
     }
 
     /// <summary>
-    /// Removing the favourite hides the list button that opened this card, but the list itself is
+    /// Removing the favourite hides the list button of the card shown, but the list itself is
     /// only rebuilt on the next OnEnable.
     /// </summary>
     public void OnClickBest()
     {
-        selfButton.gameObject.SetActive(false);
+        foreach (var button in selfButton.transform.parent.GetComponentsInChildren<ButtonBestNext>())
+        {
+            if (button.index == m_index) button.gameObject.SetActive(false);
+        }
         OvveridePlayPrefs.SetBool(records[m_index].spriteName, false);
     }
 

@@ -54,15 +54,15 @@ public class PanelNext : MonoBehaviour
     }
 
     /// <summary>
-    /// Here "Best" sets the favourite mark and "Simple" clears it.
+    /// Here "Best" clears the favourite mark and "Simple" sets it.
     /// </summary>
     public void OnClickBest()
     {
-        OvveridePlayPrefs.SetBool(records[m_index].spriteName, true);
+        OvveridePlayPrefs.SetBool(records[m_index].spriteName, false);
     }
 
     public void OnClickSimple()
     {
-        OvveridePlayPrefs.SetBool(records[m_index].spriteName, false);
+        OvveridePlayPrefs.SetBool(records[m_index].spriteName, true);
     }
 }

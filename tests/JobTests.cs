@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,12 @@ public class JobTests
     public void StartUpShowsTheGroupsInTableOrderAndOpensTheFirst()
     {
         Assert.Equal("[animals*]\n[plants]\npicture: cat\n[Prev]\n[Next]\nCat\r\nA small hunter\n1 / 3\n[Simple]\n[Back]", Type());
+        // An empty caption keeps the group in its own column.
+        File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "blank.csv"), "sprite,caption,caption2,group\r\ncat,,A small hunter,animals\r\n");
+        canvas = Program.Layout();
+        canvas.GetComponentInChildren<ManagerDataBase>().tableName = "blank";
+        canvas.BroadcastMessage("Start");
+        Assert.Equal("[animals*]\npicture: cat\n[Prev]\n[Next]\n\r\nA small hunter\n1 / 1\n[Simple]\n[Back]", Type());
     }
 
     [Fact]
