@@ -7,7 +7,7 @@ public class ButtonBest : MonoBehaviour
     {
         // The button is enabled only if at least one stored entry is marked as a favourite; with
         // no stored keys it stays disabled.
-        bool getCanBest = false;
+        bool hasFavourite = false;
         string[] keys = OvveridePlayPrefs.GetAllKeys(true);
         if (keys != null)
         {
@@ -15,12 +15,12 @@ public class ButtonBest : MonoBehaviour
             {
                 if (OvveridePlayPrefs.GetBool(item) == true)
                 {
-                    getCanBest = true;
+                    hasFavourite = true;
                     break;
                 }
             }
         }
-        GetComponent<Button>().interactable = getCanBest;
+        GetComponent<Button>().interactable = hasFavourite;
     }
 
     // Update is called once per frame

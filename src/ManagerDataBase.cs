@@ -20,12 +20,12 @@ public class ManagerDataBase : MonoBehaviour
         var asset = Resources.Load(tableName) as TextAsset;
         var lines = asset.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
         var records = new List<Record>();
-        bool headerWrite = false;
+        bool headerSkipped = false;
         foreach (var stringRecord in lines)
         {
-            if (headerWrite == false)
+            if (headerSkipped == false)
             {
-                headerWrite = true;
+                headerSkipped = true;
                 continue;
             }
             // Empty fields keep their place; a row with fewer than four fields throws.

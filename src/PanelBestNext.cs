@@ -22,9 +22,9 @@ public class PanelBestNext : MonoBehaviour
     {
         selfButton = button;
         m_index = index;
-        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
-        buttonBest.SetActive(l_bool);
-        buttonSimple.SetActive(!l_bool);
+        bool favourite = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(favourite);
+        buttonSimple.SetActive(!favourite);
     }
 
     public void OnClick()
@@ -50,9 +50,9 @@ public class PanelBestNext : MonoBehaviour
         int n = m_index + 1;
         text.text = records[m_index].caption + "\r\n" + records[m_index].caption2;
         progressText.text = n.ToString() + " / " + records.Length.ToString();
-        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
-        buttonBest.SetActive(l_bool);
-        buttonSimple.SetActive(!l_bool);
+        bool favourite = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(favourite);
+        buttonSimple.SetActive(!favourite);
     }
 
     /// <summary>

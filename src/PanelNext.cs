@@ -19,9 +19,9 @@ public class PanelNext : MonoBehaviour
     public void Init()
     {
         m_index = 0;
-        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
-        buttonBest.SetActive(l_bool);
-        buttonSimple.SetActive(!l_bool);
+        bool favourite = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(favourite);
+        buttonSimple.SetActive(!favourite);
     }
 
     public void OnClick()
@@ -48,9 +48,9 @@ public class PanelNext : MonoBehaviour
         int n = m_index + 1;
         text.text = records[m_index].caption + "\r\n" + records[m_index].caption2;
         progressText.text = n.ToString() + " / " + records.Length.ToString();
-        bool l_bool = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
-        buttonBest.SetActive(l_bool);
-        buttonSimple.SetActive(!l_bool);
+        bool favourite = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
+        buttonBest.SetActive(favourite);
+        buttonSimple.SetActive(!favourite);
     }
 
     /// <summary>
