@@ -27,9 +27,8 @@ public class ButtonNext : MonoBehaviour
         if (records != null && records.Length > 0)
         {
             panel.GetComponent<Image>().sprite = Resources.Load<Sprite>(records[m_index].spriteName);
-            int n = m_index + 1;
             text.text = records[m_index].caption + "\r\n" + records[m_index].caption2;
-            progressText.text = n.ToString() + " / " + records.Length.ToString();
+            progressText.text = (m_index + 1).ToString() + " / " + records.Length.ToString();
             // The pager reads a static array, so opening a group replaces whatever group was being
             // paged before.
             PanelNext.records = records;

@@ -24,7 +24,7 @@ public class ButtonSelect : MonoBehaviour
         var buttons = transform.parent.GetComponentsInChildren<Button>();
         for (int i = 0; i < buttons.Length; i++)
         {
-            var button = buttons[i].GetComponent<Button>();
+            var button = buttons[i];
             var colors = button.colors;
             if (buttons[i].GetComponent<ButtonSelect>() == this)
             {

@@ -66,6 +66,6 @@ public class ManagerDataBase : MonoBehaviour
             }
         }
 
-        prefabButton.gameObject.SetActive(false);
+        prefabButton.SetActive(false);
     }
 }

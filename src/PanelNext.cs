@@ -45,9 +45,8 @@ public class PanelNext : MonoBehaviour
             if (m_index < 0) m_index = records.Length - 1;
         }
         targetImage.sprite = Resources.Load<Sprite>(records[m_index].spriteName);
-        int n = m_index + 1;
         text.text = records[m_index].caption + "\r\n" + records[m_index].caption2;
-        progressText.text = n.ToString() + " / " + records.Length.ToString();
+        progressText.text = (m_index + 1).ToString() + " / " + records.Length.ToString();
         bool favourite = OvveridePlayPrefs.GetBool(records[m_index].spriteName);
         buttonBest.SetActive(favourite);
         buttonSimple.SetActive(!favourite);
